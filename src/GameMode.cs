@@ -6,5 +6,6 @@ public enum GameMode
     TITLE,
     ENDRESS,
     STORY,
-    TEST
+    TEST,
+    NONE
 }
