@@ -10,7 +10,26 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        private string mName;
+
+        /// <summary>
+        /// A component's name is its GameObject's.
+        /// </summary>
+        public string name
+        {
+            get { return this is Component c ? c.gameObject.name : mName; }
+            set
+            {
+                if (this is Component c)
+                {
+                    c.gameObject.name = value;
+                }
+                else
+                {
+                    mName = value;
+                }
+            }
+        }
 
         internal bool mDestroyed;
 
