@@ -53,7 +53,7 @@ public static class Commands
         if ((command == "click" || command == "touch") && count == 2
             || command == "call" && (count == 3 || count == 4)
             || command == "type" && count >= 2
-            || command == "contact" && count == 4)
+            || (command == "contact" || command == "move" || command == "velocity") && count == 4)
         {
             GameObject target = GameObject.Find(words[1]);
             if (target == null)
@@ -67,7 +67,9 @@ public static class Commands
                 case "touch": mFingers[target.name] = Engine.Touch(target.transform.position); return true;
                 case "call": target.SendMessage(words[2], count == 4 ? Arg(words[3]) : null); return true;
                 case "type": return Type(target, string.Join(" ", words.Skip(2)));
-                default: return Contact(target, words[2], words[3]);
+                case "contact": return Contact(target, words[2], words[3]);
+                case "move": target.transform.position = Point(words); return true;
+                default: target.GetComponent<Rigidbody2D>().velocity = Point(words); return true;
             }
         }
         if (command == "release" && count <= 2)
@@ -138,6 +140,13 @@ public static class Commands
         Collider2D collider = other.GetComponent<Collider2D>() ?? other.AddComponent<BoxCollider2D>();
         target.SendMessage(message, message.Contains("Collision") ? new Collision2D(other) : collider);
         return true;
+    }
+
+    // The physics' part for move and velocity: where the engine would have carried the body, and
+    // how fast it goes.
+    private static Vector2 Point(string[] words)
+    {
+        return new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
     }
 
     private static object Arg(string word)

@@ -64,7 +64,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: a scene load asked for between frames, Start, Update, coroutines, then the
-        /// end of the frame (destroyed objects go, a scene load asked for in the frame happens).
+        /// end of the frame: destroyed objects go, and a scene load asked for in the frame happens,
+        /// its scripts started before the next frame's Update.
         /// </summary>
         public static void Step(float seconds)
         {
@@ -73,14 +74,7 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
 
             MonoBehaviour[] scripts = Scripts();
-            foreach (MonoBehaviour s in scripts)
-            {
-                if (Runs(s) && !s.mStarted)
-                {
-                    s.mStarted = true;
-                    Call(s, "Start", null);
-                }
-            }
+            StartScripts(scripts);
             foreach (MonoBehaviour s in scripts)
             {
                 if (Runs(s) && s.mStarted)
@@ -106,7 +100,10 @@ namespace UnityEngine
                 f.phase = TouchPhase.Stationary;
             }
             DestroyPending();
-            LoadPendingScene();
+            if (LoadPendingScene())
+            {
+                StartScripts(Scripts());
+            }
         }
 
         public static void HoldKey(KeyCode key)
@@ -286,6 +283,18 @@ namespace UnityEngine
             return found;
         }
 
+        private static void StartScripts(MonoBehaviour[] scripts)
+        {
+            foreach (MonoBehaviour s in scripts)
+            {
+                if (Runs(s) && !s.mStarted)
+                {
+                    s.mStarted = true;
+                    Call(s, "Start", null);
+                }
+            }
+        }
+
         private static bool Runs(MonoBehaviour s)
         {
             return s.IsAlive && s.mAwoken && s.enabled && s.gameObject.activeInHierarchy;
@@ -331,19 +340,19 @@ namespace UnityEngine
         }
 
         // Every object not kept by DontDestroyOnLoad goes, then the registered scene is built and
-        // its active objects awake.
-        private static void LoadPendingScene()
+        // its active objects awake; false when no scene was loaded.
+        private static bool LoadPendingScene()
         {
             string name = mPendingScene;
             mPendingScene = null;
             if (name == null)
             {
-                return;
+                return false;
             }
             if (!mScenes.TryGetValue(name, out Action build))
             {
                 Debug.Log("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-                return;
+                return false;
             }
             DestroyPending();
             foreach (GameObject go in mObjects.ToArray())
@@ -367,6 +376,7 @@ namespace UnityEngine
             {
                 AwakeTree(go);
             }
+            return true;
         }
     }
 }
