@@ -14,7 +14,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> mAssets = new Dictionary<string, Object>();
         private static readonly Dictionary<(Type, string, Type), MethodInfo> mMethods = new Dictionary<(Type, string, Type), MethodInfo>();
         private static readonly List<GameObject> mObjects = new List<GameObject>();
-        private static readonly List<Object> mDestroyList = new List<Object>();
+        private static readonly List<GameObject> mDestroyList = new List<GameObject>();
         internal static readonly HashSet<KeyCode> mKeys = new HashSet<KeyCode>();
         internal static readonly List<Finger> mFingers = new List<Finger>();
         private static string mPendingScene;
@@ -222,7 +222,7 @@ namespace UnityEngine
 
         internal static void DestroyLater(Object obj)
         {
-            mDestroyList.Add(obj);
+            mDestroyList.Add((GameObject)obj);
         }
 
         internal static void RequestScene(string name)
@@ -312,19 +312,11 @@ namespace UnityEngine
 
         private static void DestroyPending()
         {
-            Object[] list = mDestroyList.ToArray();
+            GameObject[] list = mDestroyList.ToArray();
             mDestroyList.Clear();
-            foreach (Object obj in list)
+            foreach (GameObject go in list)
             {
-                if (obj is GameObject go)
-                {
-                    DestroyNow(go);
-                }
-                else if (obj is Component c)
-                {
-                    c.mDestroyed = true;
-                    c.gameObject.mComponents.Remove(c);
-                }
+                DestroyNow(go);
             }
         }
 

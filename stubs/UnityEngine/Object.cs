@@ -70,23 +70,15 @@ namespace UnityEngine
             return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>
-        /// Copies the whole hierarchy of a GameObject (or of a component's GameObject) into the scene,
-        /// every component with its serialized fields, references inside the copy pointed at the copies.
+        /// Copies the whole hierarchy of a GameObject into the scene, every component with its
+        /// serialized fields, references inside the copy pointed at the copies.
         /// </summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Component asComponent = original as Component;
-            GameObject source = asComponent ? asComponent.gameObject : (GameObject)original;
-
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var components = new List<Component>();
-            GameObject copy = CopyTree(source, null, map, components);
+            GameObject copy = CopyTree((GameObject)original, null, map, components);
             foreach (Component src in components)
             {
                 CopyFields(src, (Component)map[src], map);
@@ -94,8 +86,7 @@ namespace UnityEngine
             copy.transform.localPosition = position;
             copy.transform.localRotation = rotation;
             Engine.AwakeTree(copy);
-
-            return asComponent ? (Object)map[asComponent] : copy;
+            return copy;
         }
 
         public static void Destroy(Object obj)
@@ -105,9 +96,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object obj)
         {
-            Component component = obj as Component;
-            GameObject go = component ? component.gameObject : (GameObject)obj;
-            go.transform.root.gameObject.mKeep = true;
+            ((GameObject)obj).transform.root.gameObject.mKeep = true;
         }
 
         private static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map, List<Component> components)
@@ -356,12 +345,11 @@ namespace UnityEngine
         public string tag
         {
             get { return mGameObject.tag; }
-            set { mGameObject.tag = value; }
         }
 
         internal override bool IsAlive
         {
-            get { return !mDestroyed && mGameObject != null && mGameObject.IsAlive; }
+            get { return mGameObject != null && mGameObject.IsAlive; }
         }
 
         public T GetComponent<T>()
