@@ -30,9 +30,9 @@ public static class Commands
             Show();
             return true;
         }
-        if (command == "frames" && count <= 2)
+        int frames = 1;
+        if (command == "frames" && (count == 1 || count == 2 && int.TryParse(words[1], out frames)))
         {
-            int frames = count == 2 ? int.Parse(words[1]) : 1;
             for (int i = 0; i < frames; ++i)
             {
                 Engine.Step(FRAME);
