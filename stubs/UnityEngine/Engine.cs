@@ -366,7 +366,10 @@ namespace UnityEngine
             }
             foreach (GameObject go in mObjects.ToArray())
             {
-                AwakeTree(go);
+                if (go.transform.parent == null)
+                {
+                    AwakeTree(go);
+                }
             }
             return true;
         }
