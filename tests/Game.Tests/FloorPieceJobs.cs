@@ -92,12 +92,13 @@ public class FloorPieceJobs
         Play.Frames(1);
         Assert.Equal(0.25f, barrier.GetComponent<SpriteRenderer>().color.a);
 
-        GameObject floor = Play.Piece("Floor", go =>
+        Play.Piece("Floor", go =>
         {
             GameObject exit = Play.Child(go, "Exit");
             exit.transform.localPosition = new Vector2(2f, 3f);
-            Play.Child(go, "Warp").AddComponent<SpriteRenderer>();
-            go.transform.Cast<Transform>().Last().gameObject.AddComponent<Warp>().TARGET = exit;
+            GameObject warpPiece = Play.Child(go, "Warp");
+            warpPiece.AddComponent<SpriteRenderer>();
+            warpPiece.AddComponent<Warp>().TARGET = exit;
         });
         GameObject warp = GameObject.Find("Warp");
         player.GetComponent<Rigidbody2D>().velocity = new Vector2(1f, 1f);

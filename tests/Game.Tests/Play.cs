@@ -148,7 +148,7 @@ public static class Play
     /// <summary>
     /// A piece of a floor prefab, built from its components outside the scene and instantiated.
     /// </summary>
-    public static GameObject Piece(string name, Action<GameObject> build, float x = 0f, float y = 0f)
+    public static GameObject Piece(string name, Action<GameObject> build)
     {
         GameObject prefab = Engine.MakeAsset(() =>
         {
@@ -157,13 +157,12 @@ public static class Play
             build(go);
             return go;
         });
-        return (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0f), Quaternion.identity);
+        return (GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
     }
 
-    public static GameObject Child(GameObject parent, string name, string tag = "Untagged")
+    public static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
-        go.tag = tag;
         go.transform.parent = parent.transform;
         return go;
     }
