@@ -1,5 +1,5 @@
 // The typed commands that drive the game, one a line; every command but show and quit is followed
-// by one frame of 1/60 s. The README lists them.
+// by one frame of 1/60 s, unless it is refused. The README lists them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -64,7 +64,12 @@ public static class Commands
             switch (command)
             {
                 case "click": return Click(target);
-                case "touch": mFingers[target.name] = Engine.Touch(target.transform.position); return true;
+                case "touch":
+                    if (!mFingers.ContainsKey(target.name))
+                    {
+                        mFingers[target.name] = Engine.Touch(target.transform.position);
+                    }
+                    return true;
                 case "call": target.SendMessage(words[2], count == 4 ? Arg(words[3]) : null); return true;
                 case "type": return Type(target, string.Join(" ", words.Skip(2)));
                 case "contact": return Contact(target, words[2], words[3]);

@@ -415,7 +415,7 @@ public class ClimbManager : SceneManagerBase
                 FLOOR_MANAGER.InitFloors(
                     Global.Instance.GetSaveData().CurrentFloorName1,
                     Global.Instance.GetSaveData().CurrentFloorName2,
-                    null);
+                    Global.Instance.GetSaveData().CurrentFloorName3);
                 break;
 
             case GameMode.STORY:

@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in, not the plug-in: no ad is fetched or shown. The
 // banner writes a line when it loads; an interstitial is loaded once LoadAd was called, and Show
-// writes a line and then raises OnAdClosed, as a player closing it would.
+// writes a line, uses the ad up and then raises OnAdClosed, as a player closing it would.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -74,6 +74,7 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             Console.WriteLine("interstitial ad " + mAdUnitId + " shown and closed");
+            mLoaded = false;
             if (OnAdClosed != null)
             {
                 OnAdClosed(this, EventArgs.Empty);

@@ -48,6 +48,12 @@ public class TitleJobs
         Assert.NotEqual(serif, Play.Text("TEXT_LUCIFER_SERIF"));
 
         Assert.Contains("quit", Play.Output("key Escape"));
+
+        Assert.DoesNotContain("interstitial ad", Play.Output(() => Play.Boot()));
+        Play.Climb();
+        Play.Save.CurrentLife = 18;
+        Play.Run("contact Slime OnTriggerEnter2D DAMAGE", "frames 31");
+        Assert.True(AdMobManager.Instance.IsLoadedInterstitial());
     }
 
     [Fact]
@@ -104,6 +110,14 @@ public class TitleJobs
         Assert.Equal(new[] { "R0001", "L0002", "R0002" }, Play.Floors());
         Assert.Equal(23, Play.Save.CurrentLife);
         Assert.True(Play.Slime.IsLive());
+
+        Play.Boot();
+        Play.Climb("PlayEndressMode");
+        string[] floors = Play.Floors();
+        Play.Run("click BTN_MENU", "click BTN_SAVE_EXIT");
+        Play.Restart();
+        Play.Run("click BTN_TOUCH", "frames 61");
+        Assert.Equal(floors, Play.Floors());
     }
 
     [Fact]

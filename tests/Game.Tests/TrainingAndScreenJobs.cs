@@ -61,7 +61,7 @@ public class TrainingAndScreenJobs
         Assert.False(Play.Get<Text>("TEXT_TOUCH").enabled);
 
         Play.Climb();
-        Play.Run("touch LEFT");
+        Play.Run("touch LEFT", "touch LEFT");
         Assert.Equal(1f, Play.Get<Image>("LEFT").color.a);
         Play.Run("release", "frames 1");
         Assert.Equal(0.5f, Play.Get<Image>("LEFT").color.a);
