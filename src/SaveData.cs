@@ -1,6 +1,6 @@
 /*
  * The saved settings, records and the current (suspended) game. Global reads and writes it as
- * XML, so every member is a public field.
+ * XML, so its data are public fields.
  */
 public class SaveData
 {

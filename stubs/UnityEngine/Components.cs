@@ -19,12 +19,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps the parameters it is given so that they can be read; plays nothing.
+    /// Keeps the bools and triggers it is given so that they can be read; plays nothing.
     /// </summary>
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> mFloats = new Dictionary<string, float>();
 
         public void SetBool(string name, bool value)
         {
@@ -38,7 +37,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value)
         {
-            mFloats[name] = value;
         }
 
         public bool GetBool(string name)

@@ -170,15 +170,6 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (value is IList list && value.GetType().IsGenericType)
-            {
-                var copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in list)
-                {
-                    copy.Add(Remap(item, map));
-                }
-                return copy;
-            }
             return value;
         }
     }
@@ -451,7 +442,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform root
+        internal Transform root
         {
             get { return mParent == null ? this : mParent.root; }
         }

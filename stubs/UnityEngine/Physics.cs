@@ -12,12 +12,11 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
-        public Vector2 offset;
 
         internal bool Holds(Vector2 point)
         {
             Vector3 scale = transform.LossyScale;
-            Vector2 center = transform.position + Vector3.Scale(scale, offset);
+            Vector2 center = transform.position;
             return Mathf.Abs(point.x - center.x) <= Mathf.Abs(size.x * scale.x) / 2f
                 && Mathf.Abs(point.y - center.y) <= Mathf.Abs(size.y * scale.y) / 2f;
         }
@@ -41,14 +40,13 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public bool isKinematic;
-        public float mass = 1f;
 
         /// <summary>
-        /// A force over one physics step of 0.02 s, added to the velocity at once.
+        /// A force over one physics step of 0.02 s on a mass of 1, added to the velocity at once.
         /// </summary>
         public void AddForce(Vector2 force)
         {
-            velocity += force * 0.02f / mass;
+            velocity += force * 0.02f;
         }
     }
 

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static Vector2 up { get { return new Vector2(0f, 1f); } }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
@@ -119,16 +118,10 @@ namespace UnityEngine
     public static class Random
     {
         private static System.Random mRandom = new System.Random();
-        private static int mSeed;
 
         public static int seed
         {
-            get { return mSeed; }
-            set
-            {
-                mSeed = value;
-                mRandom = new System.Random(value);
-            }
+            set { mRandom = new System.Random(value); }
         }
 
         /// <summary>
