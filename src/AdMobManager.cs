@@ -139,7 +139,7 @@ public class AdMobManager
 
 
         // 呼び出し済みならリソース解放
-        if (mInterstitialCloseFlg)
+        if (mInterstitial != null)
         {
             mInterstitial.Destroy();
         }

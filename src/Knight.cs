@@ -13,6 +13,7 @@ public class Knight : HeroBase {
 		base.Start ();
 		mPoseWaitTime = 0f;
 		mPicNo = 0;
+		mPrevPos = this.transform.position;
 	}
 
 	protected override void Update () {

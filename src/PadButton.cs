@@ -21,6 +21,7 @@ public class PadButton : MonoBehaviour {
     void Start () {
         this.mStateFlag = true;
         this.StateFlag = !this.mStateFlag;
+        this.mFinishFlag = false;
     }
 
 

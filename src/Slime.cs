@@ -124,8 +124,8 @@ public class Slime : UnitBase
         }
         else
         {
-            // After more than 5 falling frames the slime counts as airborne, so a ground jump is
-            // refused but a wall jump still works.
+            // After more than 5 falling frames in a row the slime counts as airborne, so a ground
+            // jump is refused but a wall jump still works.
             if( RB2D.velocity.y < 0 )
             {
                 ++mFallCount;
@@ -135,6 +135,10 @@ public class Slime : UnitBase
                     mJumpMissCount = 0;
                     ANIMATOR.SetBool( "Jump", mJumpFlg );
                 }
+            }
+            else
+            {
+                mFallCount = 0;
             }
         }
 
