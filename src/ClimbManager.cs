@@ -104,7 +104,7 @@ public class ClimbManager : SceneManagerBase
         INFO_BOARD.UpdateFloorNo(newFloor);
 
         string newFloorPrefabName = null;
-        bool roop = false;
+        bool loop = false;
 
         switch(GAME_MODE)
         {
@@ -117,10 +117,10 @@ public class ClimbManager : SceneManagerBase
                 break;
 
             case GameMode.TEST:
-                roop = true;
+                loop = true;
                 break;
         }
-        FLOOR_MANAGER.RotateFloor(newFloorPrefabName, roop);
+        FLOOR_MANAGER.RotateFloor(newFloorPrefabName, loop);
 
         AudioManager.Instance.PlayOneShotSe(SoundId.ID.SE_FLOOR_CLEAR);
     }

@@ -91,7 +91,7 @@ public class Dragoon : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerEnter2D( Collider2D collider ){
 		if( collider.gameObject.tag == "PLAYER" ){
 			if( mState == STATE.SEARCH ){
@@ -101,11 +101,11 @@ public class Dragoon : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerStay2D( Collider2D collider ){
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerExit2D( Collider2D collider ){
 		if( collider.gameObject.tag == "PLAYER" ){
 			if( mState == STATE.ATTACK_DOWN ){

@@ -238,14 +238,14 @@ public class FloorManager : MonoBehaviour
     /// <summary>
     /// フロアを回す
     /// </summary>
-    public void RotateFloor(string newFloorPrefabName, bool roop)
+    public void RotateFloor(string newFloorPrefabName, bool loop)
     {
         if (mRotateFlg)
         {
             return;
         }
 
-        if (roop)
+        if (loop)
         {
             mReserveNextFloorName = null;
         }

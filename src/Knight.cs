@@ -78,7 +78,7 @@ public class Knight : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerEnter2D( Collider2D collider ){
 		string tag = collider.gameObject.tag;
 		if( tag == "PLAYER" || tag == "BLOCK" ){
@@ -86,11 +86,11 @@ public class Knight : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerStay2D( Collider2D collider ){
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerExit2D( Collider2D collider ){
 	}
 }

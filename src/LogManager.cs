@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class LogManager
 {
-    private const int LOG_CHACHE_SIZE = 5;
+    private const int LOG_CACHE_SIZE = 5;
 
     private static LogManager mInstance;
 
@@ -24,7 +24,7 @@ public class LogManager
     public void Log(string msg)
     {
         mLogs.Add(msg);
-        if(mLogs.Count > LOG_CHACHE_SIZE)
+        if(mLogs.Count > LOG_CACHE_SIZE)
         {
             mLogs.RemoveAt(0);
         }

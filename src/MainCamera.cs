@@ -7,7 +7,7 @@ public class MainCamera : MonoBehaviour
 
 	void Awake()
 	{
-		resetAspet();
+		resetAspect();
 	}
 
 	// Update is called once per frame
@@ -18,7 +18,7 @@ public class MainCamera : MonoBehaviour
 	}
 
 	// 変形アスペクト対応
-	void resetAspet()
+	void resetAspect()
 	{
 		Camera camera = GetComponent<Camera>();
 

@@ -48,7 +48,7 @@ public class Samurai : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerEnter2D( Collider2D collider ){
 		if( collider.gameObject.tag == "PLAYER" ){
 			if( mJumpFlg == false ){
@@ -58,11 +58,11 @@ public class Samurai : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerStay2D( Collider2D collider ){
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerExit2D( Collider2D collider ){
 	}
 

@@ -62,10 +62,10 @@ public class SlimeScrap: MonoBehaviour
         Rigidbody2D rb2d = GetComponent<Rigidbody2D>();
         if( rb2d )
         {
-            float posX = Random.Range( -100f, 100f );
-            float posY = Random.Range( 150f, 350f );
+            float forceX = Random.Range( -100f, 100f );
+            float forceY = Random.Range( 150f, 350f );
 
-            rb2d.AddForce( new Vector2( posX, posY ) );
+            rb2d.AddForce( new Vector2( forceX, forceY ) );
         }
     }
 

@@ -57,7 +57,7 @@ public class Swordsman : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerEnter2D( Collider2D collider ){
 		if( collider.gameObject.tag == "PLAYER" ){
 			if( mJumpFlg == false ){
@@ -67,11 +67,11 @@ public class Swordsman : HeroBase {
 		}
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerStay2D( Collider2D collider ){
 	}
 
-	//PlayerCollider.csから呼ばれる
+	//ChildColliderTrigger.csから呼ばれる
 	public void RedirectedOnTriggerExit2D( Collider2D collider ){
 	}
 }
