@@ -14,8 +14,8 @@ public class AudioManager
     private Dictionary<SoundId.ID, AudioSource> mSeDictionary = new Dictionary<SoundId.ID, AudioSource>();
     private Dictionary<SoundId.ID, AudioSource> mBgmDictionary = new Dictionary<SoundId.ID, AudioSource>();
 
-    private float mSeVolume = 0.5f;
-    private float mBgmVolume = 0.5f;
+    private float mSeVolume = GameConst.DEFAULT_SE_VOLUME;
+    private float mBgmVolume = GameConst.DEFAULT_BGM_VOLUME;
 
     private SoundId.ID mCurrentBGM = SoundId.ID.NUM;
     private SoundId.ID mPrevBGM = SoundId.ID.NUM;

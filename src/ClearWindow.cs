@@ -54,7 +54,7 @@ public class ClearWindow : MonoBehaviour {
 		Application.CaptureScreenshot ("sc_ss.png");
 
 		int i = 0;
-		while (i < 15) {
+		while (i < GameConst.SS_WAIT_COUNT) {
 			yield return null;
 			++i;
 		}

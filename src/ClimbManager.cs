@@ -221,8 +221,8 @@ public class ClimbManager : SceneManagerBase
         {
             case STATE.PRE_CLIME:
 
-                AudioManager.Instance.SetBgmVolume(Global.Instance.GetSaveData().BgmFlg ? 0.5f : 0f);
-                AudioManager.Instance.SetSeVolume(Global.Instance.GetSaveData().SeFlg ? 0.5f : 0f);
+                AudioManager.Instance.SetBgmVolume(Global.Instance.GetSaveData().BgmFlg ? GameConst.DEFAULT_BGM_VOLUME : 0f);
+                AudioManager.Instance.SetSeVolume(Global.Instance.GetSaveData().SeFlg ? GameConst.DEFAULT_SE_VOLUME : 0f);
 
                 AudioManager.Instance.StopBgm();
                 AudioManager.Instance.PlayBgm(SoundId.ID.BGM_CLIME);
@@ -319,7 +319,7 @@ public class ClimbManager : SceneManagerBase
                     //表に出すのは６回死んだら
                     Global.Instance.GetSaveData().AddCurrentDeathCount();
                     int life = Global.Instance.GetSaveData().CurrentLife;
-                    if ((life % 6) == 0)
+                    if ((life % GameConst.BOTTLE_SIZE) == 0)
                     {
                         ChangeState(STATE.CONTINUE_OPEN);
                     }

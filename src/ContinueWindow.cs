@@ -43,7 +43,7 @@ public class ContinueWindow : MonoBehaviour {
         this.OBJ_NEW_RECORD.gameObject.SetActive(newRecord);
 
         int life = Global.Instance.GetSaveData().CurrentLife;
-        int contNum = life / 6;
+        int contNum = life / GameConst.BOTTLE_SIZE;
         if (contNum < 1 && life > 0) {
             contNum = 1;
         }
@@ -143,7 +143,7 @@ public class ContinueWindow : MonoBehaviour {
 
         int cont = 1; // 初回ボーナスはコンテニュー回数１回追加
         if (this.mGameModeCache == GameMode.STORY) {
-            cont = 6;
+            cont = GameConst.BOTTLE_SIZE;
         }
         // コンテニュー回数を付与する
         Global.Instance.GetSaveData().AddCurrentLife(cont);
@@ -195,7 +195,7 @@ public class ContinueWindow : MonoBehaviour {
         yield return null;
 
         Application.CaptureScreenshot("sc_ss.png");
-        for (int i = 0; i < 15; ++i) {
+        for (int i = 0; i < GameConst.SS_WAIT_COUNT; ++i) {
             yield return null;
         }
         this.PANEL_BACK.SetActive(true);

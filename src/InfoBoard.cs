@@ -40,9 +40,9 @@ public class InfoBoard : MonoBehaviour {
     }
 
     public void UpdateLife(int life, bool zeroIsMax) {
-        int cont = (life % 6);
+        int cont = (life % GameConst.BOTTLE_SIZE);
         if (cont == 0 && zeroIsMax) {
-            cont = 6;
+            cont = GameConst.BOTTLE_SIZE;
         }
         switch (cont) {
             case 0:

@@ -81,7 +81,7 @@ public class MenuWindow : MonoBehaviour {
         yield return null;
 
         Application.CaptureScreenshot("sc_ss.png");
-        for (int i = 0; i < 15; ++i) {
+        for (int i = 0; i < GameConst.SS_WAIT_COUNT; ++i) {
             yield return null;
         }
         this.PANEL_BACK.SetActive(true);

@@ -37,7 +37,7 @@ public class TitleManager : SceneManagerBase
 		bool isEng = Global.Instance.IsEnglish();
 
 		BTN_DEBUG.gameObject.SetActive(false);
-		TEXT_VERSION.text = "Ver1.0.3";
+		TEXT_VERSION.text = GameConst.VERSION_CODE;
 		TEXT_TITLE.text = (isEng ? "SLIME CLIMB" : "スライムクライム");
 		TEXT_SUB_TITLE.text = (isEng ? "- Climb to help a Lucifer -" : "～登れスライム！魔王様が危ない！～");
 		TEXT_TOUCH.text = Global.Instance.GetSaveData().IsAbleContinue() ? "Continue" : "Touch to Start";
@@ -57,8 +57,8 @@ public class TitleManager : SceneManagerBase
 			MODE_SELECT_WINDOW.SetActive(true);
 		}
 
-		AudioManager.Instance.SetBgmVolume(Global.Instance.GetSaveData().BgmFlg ? 0.5f : 0f);
-		AudioManager.Instance.SetSeVolume(Global.Instance.GetSaveData().SeFlg ? 0.5f : 0f);
+		AudioManager.Instance.SetBgmVolume(Global.Instance.GetSaveData().BgmFlg ? GameConst.DEFAULT_BGM_VOLUME : 0f);
+		AudioManager.Instance.SetSeVolume(Global.Instance.GetSaveData().SeFlg ? GameConst.DEFAULT_SE_VOLUME : 0f);
 		AudioManager.Instance.StopBgm();
 		AudioManager.Instance.PlayBgm(SoundId.ID.BGM_TITLE);
 
@@ -150,7 +150,7 @@ public class TitleManager : SceneManagerBase
 	private IEnumerator Tweet () {
 		Application.CaptureScreenshot("sc_ss.png");
 
-		for (int i = 0; i < 15; i++) {
+		for (int i = 0; i < GameConst.SS_WAIT_COUNT; i++) {
 			yield return null;
 		}
 

@@ -85,8 +85,8 @@ public class TrainingManager : SceneManagerBase {
 		case STATE.ZERO:
 			break;
 		case STATE.PRE_CLIME:
-			AudioManager.Instance.SetBgmVolume(Global.Instance.GetSaveData().BgmFlg ? 0.5f : 0f);
-			AudioManager.Instance.SetSeVolume(Global.Instance.GetSaveData().SeFlg ? 0.5f : 0f);
+			AudioManager.Instance.SetBgmVolume(Global.Instance.GetSaveData().BgmFlg ? GameConst.DEFAULT_BGM_VOLUME : 0f);
+			AudioManager.Instance.SetSeVolume(Global.Instance.GetSaveData().SeFlg ? GameConst.DEFAULT_SE_VOLUME : 0f);
 			AudioManager.Instance.StopBgm();
 			AudioManager.Instance.PlayBgm(SoundId.ID.BGM_CLIME);
 
