@@ -15,7 +15,6 @@ public class ClearWindow : MonoBehaviour {
 	public GameObject OBJ_NEW_RECORD;
 	
 	void Start () {
-		bool eng = Global.Instance.IsEnglish ();
 		TEXT_GO_TITLE.text = "OK";
 	}
 	

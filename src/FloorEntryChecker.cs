@@ -18,7 +18,6 @@ public class FloorEntryChecker : MonoBehaviour
 	{
 		// フレームを変更する
 		transform.parent = t;
-		Vector2 pos = Vector2.zero;
-		transform.localPosition = pos;
+		transform.localPosition = Vector2.zero;
 	}
 }

@@ -22,18 +22,14 @@ public class MainCamera : MonoBehaviour
 	{
 		Camera camera = GetComponent<Camera>();
 
-		Rect r = calcAspect( ASPECT_X, ASPECT_Y );
-		camera.rect = r;
+		camera.rect = calcAspect( ASPECT_X, ASPECT_Y );
 	}
 
 	// 高さ変化アスペクト対応
 	private Rect calcAspect( float width, float height )
 	{
-		float TARGET_WIDTH = width;
-		float TARGET_HEIGHT = height;
-
 		Rect rect = new Rect( 0f, 0f, 1f, 1f );
-		float targetAspect = TARGET_WIDTH / TARGET_HEIGHT;
+		float targetAspect = width / height;
 		float windowAspect = ( float )Screen.width / ( float )Screen.height;
 		float scaleHeight = windowAspect / targetAspect;
 

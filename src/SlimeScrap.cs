@@ -59,13 +59,12 @@ public class SlimeScrap: MonoBehaviour
         mOpacity = 2.0f;
         SetOpacity( mOpacity );
 
-        Rigidbody2D rb2d = GetComponent<Rigidbody2D>();
-        if( rb2d )
+        if( RB2D )
         {
             float forceX = Random.Range( -100f, 100f );
             float forceY = Random.Range( 150f, 350f );
 
-            rb2d.AddForce( new Vector2( forceX, forceY ) );
+            RB2D.AddForce( new Vector2( forceX, forceY ) );
         }
     }
 

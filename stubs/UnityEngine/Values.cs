@@ -129,7 +129,7 @@ namespace UnityEngine
         /// </summary>
         public static float value
         {
-            get { return (float)mRandom.Next(0, 1000001) / 1000000f; }
+            get { return mRandom.Next(0, 1000001) / 1000000f; }
         }
 
         /// <summary>
